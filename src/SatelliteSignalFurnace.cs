@@ -1,0 +1,112 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+
+namespace GarvaNia
+{
+    /// <summary>
+    /// Reassembles hex-text frames starting with A55A from serial chunks; leftover text from one
+    /// read is prepended to the next call.
+    /// </summary>
+    public class SatelliteSignalFurnace
+    {
+        private string[] listDataTempArray;
+
+        private string deficitString = "";
+
+        private readonly ConcurrentQueue<string> listDataSet = new ConcurrentQueue<string>();
+
+        public void AddSerialData(List<byte> recvListByte)
+        {
+            var strRecv = BytesToText(recvListByte);
+            // Spaces are stripped, then one is put before every A55A, so splitting on spaces
+            // yields pieces that each begin at a start marker, except possibly the first.
+            listDataTempArray = Regex.Split((deficitString + strRecv).Replace(" ", "").Trim().Replace("A55A", " A55A").Trim(), " ",
+                RegexOptions.IgnoreCase);
+            deficitString = "";
+
+            for (var strData = 0; strData < listDataTempArray.Length; strData++)
+                if (listDataTempArray[strData].Length > 8)
+                    //头帧和长度：A55A+0A05
+                    if (listDataTempArray[strData].Substring(0, 4).Equals("A55A"))
+                    {
+                        //获取解析正文数据
+                        var tmpLen = Convert.ToInt32(listDataTempArray[strData].Substring(4, 2), 16) * 2;
+                        // Too short for its stated length, so it is kept whole and retried once
+                        // more bytes arrive.
+                        if (tmpLen > listDataTempArray[strData].Length)
+                        {
+                            deficitString += listDataTempArray[strData];
+                        }
+                        else
+                        {
+                            var tag0A = listDataTempArray[strData].Substring(4, 2).Equals("0A");
+                            var tag05 = listDataTempArray[strData].Substring(6, 2).Equals("05");
+                            if (tag0A && tag05)
+                            {
+                                // Cuts trailing characters beyond the stated length. Because tag0A
+                                // holds here, the cut is always at 20 characters.
+                                listDataTempArray[strData] = listDataTempArray[strData].Substring(0, Convert.ToInt32(listDataTempArray[strData].Substring(4, 2), 16) * 2);
+                                if (HandleData.CheckIridiumData(listDataTempArray[strData]))
+                                    listDataSet.Enqueue(listDataTempArray[strData]);
+                            }
+                            
+                        }
+                    }
+                    else
+                    {
+                        // A piece of 801 or more characters with no marker is dropped, so the
+                        // carried-over text cannot grow without limit.
+                        if (listDataTempArray[strData].Length >= 801 && !listDataTempArray[strData].Contains("A55A"))
+                            listDataTempArray[strData] = "";
+                        deficitString += listDataTempArray[strData];
+                    }
+                else
+                    deficitString += listDataTempArray[strData];
+
+        }
+
+        public string GetSerialFrameWithoutSpace()
+        {
+            var strData = "";
+
+            // Returns an empty string when nothing is queued.
+            if (!listDataSet.IsEmpty)
+                listDataSet.TryDequeue(out strData);
+
+            return strData;
+        }
+        public string GetSerialFrameWithSpace()
+        {
+            var strData = "";
+
+            if (!listDataSet.IsEmpty)
+                listDataSet.TryDequeue(out strData);
+
+            return InsertFormat(strData, 2, " ");
+        }
+
+        private string BytesToText(List<byte> bytesBuffer)
+        {
+            var strRecv = "";
+            // Each byte becomes two uppercase hex digits, e.g. 10 gives "0A".
+            foreach (var b in bytesBuffer) strRecv += Convert.ToString(b, 16).PadLeft(2, '0').ToUpper() + " ";
+
+            return strRecv;
+        }
+
+        private string InsertFormat(string input, int interval, string value)
+        {
+            if (!string.IsNullOrEmpty(input))
+            {
+                // Each step moves past the two digits and the inserted space, so "A55A0A" becomes
+                // "A5 5A 0A".
+                for (var i = interval; i < input.Length; i = i + interval + 1) input = input.Insert(i, value);
+                return input;
+            }
+
+            return input;
+        }
+    }
+}

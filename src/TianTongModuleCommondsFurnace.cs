@@ -1,0 +1,109 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+
+namespace GarvaNia
+{
+    /// <summary>
+    /// Same reassembly as the Iridium reader, but it queues frames whose length byte is 05, that is
+    /// 10 hex characters.
+    /// </summary>
+    public class TianTongModuleCommondsFurnace
+    {
+        private string[] listDataTempArray;
+
+        private string deficitString = "";
+
+        private readonly ConcurrentQueue<string> listDataSet = new ConcurrentQueue<string>();
+
+        public void AddSerialData(List<byte> recvListByte)
+        {
+            var strRecv = BytesToText(recvListByte);
+            // Splitting just before each A55A makes every piece after the first start at a frame
+            // marker.
+            listDataTempArray = Regex.Split((deficitString + strRecv).Replace(" ", "").Trim().Replace("A55A", " A55A").Trim(), " ",
+                RegexOptions.IgnoreCase);
+            deficitString = "";
+
+            for (var strData = 0; strData < listDataTempArray.Length; strData++)
+                if (listDataTempArray[strData].Length > 8)
+                    //头帧和长度：A55A+05
+                    if (listDataTempArray[strData].Substring(0, 4).Equals("A55A"))
+                    {
+                        //获取解析正文数据
+                        var tmpLen = Convert.ToInt32(listDataTempArray[strData].Substring(4, 2), 16) * 2;
+                        // A piece shorter than its stated length is carried over whole to join the
+                        // next read.
+                        if (tmpLen > listDataTempArray[strData].Length)
+                        {
+                            deficitString += listDataTempArray[strData];
+                        }
+                        else
+                        {
+                            var tag05 = listDataTempArray[strData].Substring(4, 2).Equals("05");
+                            if (tag05)
+                            {
+                                // Keeps only the first 10 characters; anything after them in this
+                                // piece is discarded.
+                                listDataTempArray[strData] = listDataTempArray[strData].Substring(0, Convert.ToInt32(listDataTempArray[strData].Substring(4, 2), 16) * 2);
+                                if (HandleData.CheckIridiumData(listDataTempArray[strData]))
+                                    listDataSet.Enqueue(listDataTempArray[strData]);
+                            }
+                            
+                        }
+                    }
+                    else
+                    {
+                        // Marker-free text of 801 or more characters is discarded, so the
+                        // carry-over stays bounded.
+                        if (listDataTempArray[strData].Length >= 801 && !listDataTempArray[strData].Contains("A55A"))
+                            listDataTempArray[strData] = "";
+                        deficitString += listDataTempArray[strData];
+                    }
+                else
+                    deficitString += listDataTempArray[strData];
+
+        }
+
+        public string GetSerialFrameWithoutSpace()
+        {
+            var strData = "";
+
+            // Gives an empty string when the queue is empty.
+            if (!listDataSet.IsEmpty)
+                listDataSet.TryDequeue(out strData);
+
+            return strData;
+        }
+        public string GetSerialFrameWithSpace()
+        {
+            var strData = "";
+
+            if (!listDataSet.IsEmpty)
+                listDataSet.TryDequeue(out strData);
+
+            return InsertFormat(strData, 2, " ");
+        }
+
+        private string BytesToText(List<byte> bytesBuffer)
+        {
+            var strRecv = "";
+            foreach (var b in bytesBuffer) strRecv += Convert.ToString(b, 16).PadLeft(2, '0').ToUpper() + " ";
+
+            return strRecv;
+        }
+
+        private string InsertFormat(string input, int interval, string value)
+        {
+            if (!string.IsNullOrEmpty(input))
+            {
+                // The index skips each pair and its new space, spacing bytes as "A5 5A 05".
+                for (var i = interval; i < input.Length; i = i + interval + 1) input = input.Insert(i, value);
+                return input;
+            }
+
+            return input;
+        }
+    }
+}
