@@ -24,14 +24,14 @@ namespace GarvaNia
             if (c.Contains("DTU"))
             {
                 strDTUSMSstatus = "DTU";
-                // A found keyword sets the status and drops the accumulated text, but
-                // deficitString keeps its previous value.
-                c = "";
+                // A found keyword sets the status and drops the accumulated text, so the next
+                // read starts afresh.
+                deficitString = "";
             }
             else if (c.Contains("SMS"))
             {
                 strDTUSMSstatus = "SMS";
-                c = "";
+                deficitString = "";
             }
             else
             {
