@@ -148,7 +148,7 @@ namespace GarvaNia {
                       (t.LTmr ? "开" : "关") + "," +
                       t.LFctdwendu.ToString() + "," +
                       t.LFctdyandu.ToString() + "," +
-                      t.LFshendu.ToString() + "," +
+                      t.LFctdshendu.ToString() + "," +
                       t.CTD_DO.ToString() + "," +
                       t.FLBBCD_695.ToString() + "," +
                       t.FLBBCD_700.ToString() + "," +
@@ -328,7 +328,7 @@ namespace GarvaNia {
                       (t.LTmr ? "开" : "关") + "," +
                       t.LFctdwendu.ToString() + "," +
                       t.LFctdyandu.ToString() + "," +
-                      t.LFshendu.ToString() + "," +
+                      t.LFctdshendu.ToString() + "," +
                       t.CTD_DO.ToString() + "," +
                       t.FLBBCD_695.ToString() + "," +
                       t.FLBBCD_700.ToString() + "," +
