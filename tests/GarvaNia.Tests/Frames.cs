@@ -11,7 +11,7 @@ namespace GarvaNia.Tests
     {
         public static string Hex(byte[] bytes)
         {
-            return BitConverter.ToString(bytes).Replace("-", " ");
+            return HandleData.InsertFormat(HandleData.ConvertByteArrayToHexStringWithoutSpace(bytes), 2, " ");
         }
 
         public static List<byte> Bytes(string hexWithSpace)
