@@ -27,13 +27,10 @@ namespace GarvaNia
             string strProcessing = HandleData.ConvertByteListToHexStringWithSpace(recvListByte);
             string str2Ir = (deficitStringDTT + strProcessing).Replace(" ", "").Trim();
 
-            // A space is inserted only before headers whose third byte is 02.
-            string regex = "A55A(\\s)*[A-Fa-f0-9]{2}(\\s)*02";
-            MatchCollection mc = Regex.Matches(str2Ir, regex, RegexOptions.IgnoreCase | RegexOptions.Compiled);
-            foreach (Match ma in mc)
-            {
-                str2Ir = str2Ir.Replace(ma.ToString(), " " + ma.ToString());
-            }
+            // A space is inserted only before headers whose third byte is 02 and that start on a
+            // byte boundary.
+            string regex = "(?<=^([0-9A-F]{2})*)A55A(\\s)*[A-Fa-f0-9]{2}(\\s)*02";
+            str2Ir = Regex.Replace(str2Ir, regex, " $0", RegexOptions.IgnoreCase);
             string _strToBeSplit = str2Ir.Trim();
             listDataTempArrayDTT = System.Text.RegularExpressions.Regex.Split(_strToBeSplit, " ", RegexOptions.IgnoreCase);
             deficitStringDTT = "";
@@ -45,8 +42,17 @@ namespace GarvaNia
                 {
                     if (listDataTempArrayDTT[i].Substring(0, 4).Equals("A55A") && listDataTempArrayDTT[i].Substring(6, 2).Equals("02"))
                     {
+                        // A length byte under 4 cannot cover the header and type byte, so the
+                        // piece is noise and is dropped.
+                        if (Convert.ToInt32(listDataTempArrayDTT[i].Substring(4, 2), 16) < 4)
+                        {
+                            continue;
+                        }
                         if ((Convert.ToInt32(listDataTempArrayDTT[i].Substring(4, 2), 16) * 2) <= listDataTempArrayDTT[i].Length)
                         {
+                            // Text after the stated length, such as the start of the next
+                            // frame, is carried over to the next read.
+                            deficitStringDTT += listDataTempArrayDTT[i].Substring(Convert.ToInt32(listDataTempArrayDTT[i].Substring(4, 2), 16) * 2);
                             listDataTempArrayDTT[i] = listDataTempArrayDTT[i].Substring(0, (Convert.ToInt32(listDataTempArrayDTT[i].Substring(4, 2), 16) * 2));
                             if (HandleData.CheckIridiumData(listDataTempArrayDTT[i]))
                             {
@@ -64,7 +70,7 @@ namespace GarvaNia
                     else
                     {
                         //大於801表示真的是FZ
-                        if (listDataTempArrayDTT[i].Length >= 801 && !listDataTempArrayDTT[i].Contains("A55A"))
+                        if (listDataTempArrayDTT[i].Length >= 801 && !Regex.IsMatch(listDataTempArrayDTT[i], regex, RegexOptions.IgnoreCase))
                         {
                             listDataTempArrayDTT[i] = "";
                         }

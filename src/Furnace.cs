@@ -22,7 +22,9 @@ namespace GarvaNia
             string _bytesToString = BytesToText(recvListByte);
 
             //20201029產生漏掉SN的問題，因此加上這部分------------------------------------------------
-            string _temp = (deficitString + _bytesToString).Replace(" ", "").Trim().Replace("A55A", " A55A").Trim();
+            // A space goes only before an A55A that starts on a byte boundary, so payload digits
+            // such as 0A 55 A0 do not split a frame.
+            string _temp = Regex.Replace((deficitString + _bytesToString).Replace(" ", "").Trim(), "(?<=^([0-9A-F]{2})*)A55A", " A55A").Trim();
 
             listDataTempArray = System.Text.RegularExpressions.Regex.Split(_temp, " ", RegexOptions.IgnoreCase);
             deficitString = "";
@@ -35,8 +37,17 @@ namespace GarvaNia
                 {
                     if (listDataTempArray[i].Substring(0, 4).Equals("A55A"))
                     {
+                        // A length byte under 4 cannot cover the header and type byte, so the piece
+                        // is noise and is dropped.
+                        if (Convert.ToInt32(listDataTempArray[i].Substring(4, 2), 16) < 4)
+                        {
+                            continue;
+                        }
                         if ((Convert.ToInt32(listDataTempArray[i].Substring(4, 2), 16) * 2) <= listDataTempArray[i].Length)
                         {
+                            // Text after the stated length, such as the start of the next frame,
+                            // is carried over to the next read.
+                            deficitString += listDataTempArray[i].Substring(Convert.ToInt32(listDataTempArray[i].Substring(4, 2), 16) * 2);
                             listDataTempArray[i] = listDataTempArray[i].Substring(0, (Convert.ToInt32(listDataTempArray[i].Substring(4, 2), 16) * 2));
                             //202010交賽後做修改，剔除太陽能與手電筒幀
                             if (!(listDataTempArray[i].Substring(6, 2).Equals("08") || listDataTempArray[i].Substring(6, 2).Equals("09")))

@@ -24,9 +24,8 @@ namespace GarvaNia
             string strProcessing = BytesToTextIr(recvListByte);
             bool isDebug = false;
 
-            // Strips modem prefixes and separators before the hex is joined. Because this is a
-            // plain substring removal, any hex run that contains "BD", "TE" or "TT" is altered as
-            // well.
+            // Strips modem prefixes and separators before the hex is joined. None of these words
+            // is made of hex digits alone, so the hex itself is left whole.
             string _str = strProcessing
             .Replace("DTU get=[", "")
             .Replace("DTU get", "")
@@ -38,7 +37,6 @@ namespace GarvaNia
             .Replace("UART", "")
             .Replace("[", "")
             .Replace("TT", "")
-            .Replace("BD", "")
             .Replace("TE", "")
             .Replace("IOTDATA", "");
             _str = System.Text.RegularExpressions.Regex.Replace(_str, @"\^IOTDATA=[0-9]{1,},", "");
@@ -92,9 +90,17 @@ namespace GarvaNia
                     {
                         // Length byte L means the frame is 2L hex characters long. Example:
                         // "A55A05..." needs at least 10 characters, and anything after them is
-                        // discarded.
+                        // carried over. A length byte under 4 cannot cover the header and type
+                        // byte, so the piece is noise and is dropped.
+                        if (Convert.ToInt32(listDataTempArrayIr[i].Substring(4, 2), 16) < 4)
+                        {
+                            continue;
+                        }
                         if ((Convert.ToInt32(listDataTempArrayIr[i].Substring(4, 2), 16) * 2) <= listDataTempArrayIr[i].Length)
                         {
+                            // Text after the stated length, such as the start of the next
+                            // frame, is carried over to the next read.
+                            deficitStringIr += listDataTempArrayIr[i].Substring(Convert.ToInt32(listDataTempArrayIr[i].Substring(4, 2), 16) * 2);
                             listDataTempArrayIr[i] = listDataTempArrayIr[i].Substring(0, (Convert.ToInt32(listDataTempArrayIr[i].Substring(4, 2), 16) * 2));
                             if (isDebug)
                             {
@@ -149,7 +155,6 @@ namespace GarvaNia
             .Replace("UART", "")
             .Replace("[", "")
             .Replace("TT", "")
-            .Replace("BD", "")
             .Replace("TE", "")
             .Replace("IOTDATA", "");
             _str = System.Text.RegularExpressions.Regex.Replace(_str, @"\^IOTDATA=[0-9]{1,},", "");
@@ -196,8 +201,17 @@ namespace GarvaNia
 
                     if (listDataTempArrayIr[i].Substring(0, 4).Equals("A55A"))
                     {
+                        // A length byte under 4 cannot cover the header and type byte, so the
+                        // piece is noise and is dropped.
+                        if (Convert.ToInt32(listDataTempArrayIr[i].Substring(4, 2), 16) < 4)
+                        {
+                            continue;
+                        }
                         if ((Convert.ToInt32(listDataTempArrayIr[i].Substring(4, 2), 16) * 2) <= listDataTempArrayIr[i].Length)
                         {
+                            // Text after the stated length, such as the start of the next
+                            // frame, is carried over to the next read.
+                            deficitStringIr += listDataTempArrayIr[i].Substring(Convert.ToInt32(listDataTempArrayIr[i].Substring(4, 2), 16) * 2);
                             listDataTempArrayIr[i] = listDataTempArrayIr[i].Substring(0, (Convert.ToInt32(listDataTempArrayIr[i].Substring(4, 2), 16) * 2));
                             if (isDebug)
                             {

@@ -26,13 +26,10 @@ namespace GarvaNia
             string str2Ir = (deficitStringIr + strProcessing).Replace(" ", "").Trim();
 
             //20201029產生漏掉SN的問題，因此加上這部分------------------------------------------------
-            string regex = "A55A(\\s)*[A-Fa-f0-9]{2}(\\s)*09";
+            // Only a header that starts on a byte boundary is split off, at that place alone.
+            string regex = "(?<=^([0-9A-F]{2})*)A55A(\\s)*[A-Fa-f0-9]{2}(\\s)*09";
 
-            MatchCollection mc = Regex.Matches(str2Ir, regex, RegexOptions.IgnoreCase | RegexOptions.Compiled);
-            foreach (Match ma in mc)
-            {
-                str2Ir = str2Ir.Replace(ma.ToString(), " " + ma.ToString());
-            }
+            str2Ir = Regex.Replace(str2Ir, regex, " $0", RegexOptions.IgnoreCase);
 
             string _strToBeSplit = str2Ir.Trim();
 
@@ -46,9 +43,18 @@ namespace GarvaNia
                     if (listDataTempArrayIr[i].Substring(0, 4).Equals("A55A"))
                     {
                         // The frame is cut to 2L characters from its length byte, and longer data
-                        // arrives as trailing text that is discarded.
+                        // arrives as trailing text that is carried over.
+                        // A length byte under 4 cannot cover the header and type byte, so the
+                        // piece is noise and is dropped.
+                        if (Convert.ToInt32(listDataTempArrayIr[i].Substring(4, 2), 16) < 4)
+                        {
+                            continue;
+                        }
                         if ((Convert.ToInt32(listDataTempArrayIr[i].Substring(4, 2), 16) * 2) <= listDataTempArrayIr[i].Length)
                         {
+                            // Text after the stated length, such as the start of the next
+                            // frame, is carried over to the next read.
+                            deficitStringIr += listDataTempArrayIr[i].Substring(Convert.ToInt32(listDataTempArrayIr[i].Substring(4, 2), 16) * 2);
                             listDataTempArrayIr[i] = listDataTempArrayIr[i].Substring(0, (Convert.ToInt32(listDataTempArrayIr[i].Substring(4, 2), 16) * 2));
                             if (isDebug)
                             {
@@ -102,7 +108,6 @@ namespace GarvaNia
             .Replace("UART", "")
             .Replace("[", "")
             .Replace("TT", "")
-            .Replace("BD", "")
             .Replace("TE", "")
             .Replace("IOTDATA", "");
             _str = System.Text.RegularExpressions.Regex.Replace(_str, @"\^IOTDATA=[0-9]{1,},", "");
@@ -149,8 +154,17 @@ namespace GarvaNia
 
                     if (listDataTempArrayIr[i].Substring(0, 4).Equals("A55A"))
                     {
+                        // A length byte under 4 cannot cover the header and type byte, so the
+                        // piece is noise and is dropped.
+                        if (Convert.ToInt32(listDataTempArrayIr[i].Substring(4, 2), 16) < 4)
+                        {
+                            continue;
+                        }
                         if ((Convert.ToInt32(listDataTempArrayIr[i].Substring(4, 2), 16) * 2) <= listDataTempArrayIr[i].Length)
                         {
+                            // Text after the stated length, such as the start of the next
+                            // frame, is carried over to the next read.
+                            deficitStringIr += listDataTempArrayIr[i].Substring(Convert.ToInt32(listDataTempArrayIr[i].Substring(4, 2), 16) * 2);
                             listDataTempArrayIr[i] = listDataTempArrayIr[i].Substring(0, (Convert.ToInt32(listDataTempArrayIr[i].Substring(4, 2), 16) * 2));
                             if (isDebug)
                             {

@@ -20,9 +20,10 @@ namespace GarvaNia
         public void AddSerialData(List<byte> recvListByte)
         {
             var strRecv = BytesToText(recvListByte);
-            // Spaces are stripped, then one is put before every A55A, so splitting on spaces
-            // yields pieces that each begin at a start marker, except possibly the first.
-            listDataTempArray = Regex.Split((deficitString + strRecv).Replace(" ", "").Trim().Replace("A55A", " A55A").Trim(), " ",
+            // Spaces are stripped, then one is put before every A55A that starts on a byte
+            // boundary, so splitting on spaces yields pieces that each begin at a start marker,
+            // except possibly the first.
+            listDataTempArray = Regex.Split(Regex.Replace((deficitString + strRecv).Replace(" ", "").Trim(), "(?<=^([0-9A-F]{2})*)A55A", " A55A").Trim(), " ",
                 RegexOptions.IgnoreCase);
             deficitString = "";
 
@@ -46,7 +47,9 @@ namespace GarvaNia
                             if (tag0A && tag05)
                             {
                                 // Cuts trailing characters beyond the stated length. Because tag0A
-                                // holds here, the cut is always at 20 characters.
+                                // holds here, the cut is always at 20 characters. The cut-off text,
+                                // such as the start of the next frame, is carried over.
+                                deficitString += listDataTempArray[strData].Substring(tmpLen);
                                 listDataTempArray[strData] = listDataTempArray[strData].Substring(0, Convert.ToInt32(listDataTempArray[strData].Substring(4, 2), 16) * 2);
                                 if (HandleData.CheckIridiumData(listDataTempArray[strData]))
                                     listDataSet.Enqueue(listDataTempArray[strData]);

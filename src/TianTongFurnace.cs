@@ -24,12 +24,11 @@ namespace GarvaNia
             string str2Ir = (deficitStringTT + strProcessing).Replace(" ", "").Trim();
 
             //20201029產生漏掉SN的問題，因此加上這部分------------------------------------------------
-            string regex = "A55A(\\s)*[A-Fa-f0-9]{2}(\\s)*[A-Fa-f0-9]{2}(\\s)*A55A";
-            MatchCollection mc = Regex.Matches(str2Ir, regex, RegexOptions.IgnoreCase | RegexOptions.Compiled);
-            foreach (Match ma in mc)
-            {
-                str2Ir = str2Ir.Replace(ma.ToString(), " " + ma.ToString());
-            }
+            // TianTong frames are type 02, as in DefTianTongFurnace, and their payload need not
+            // start with an inner A55A, so a space goes before every 02 header that starts on a
+            // byte boundary.
+            string regex = "(?<=^([0-9A-F]{2})*)A55A(\\s)*[A-Fa-f0-9]{2}(\\s)*02";
+            str2Ir = Regex.Replace(str2Ir, regex, " $0", RegexOptions.IgnoreCase);
             string _strToBeSplit = str2Ir.Trim();
             listDataTempArrayTT = System.Text.RegularExpressions.Regex.Split(_strToBeSplit, " ", RegexOptions.IgnoreCase);
             deficitStringTT = "";
@@ -42,8 +41,17 @@ namespace GarvaNia
                 {
                     if (listDataTempArrayTT[i].Substring(0, 4).Equals("A55A"))
                     {
+                        // A length byte under 4 cannot cover the header and type byte, so the
+                        // piece is noise and is dropped.
+                        if (Convert.ToInt32(listDataTempArrayTT[i].Substring(4, 2), 16) < 4)
+                        {
+                            continue;
+                        }
                         if ((Convert.ToInt32(listDataTempArrayTT[i].Substring(4, 2), 16) * 2) <= listDataTempArrayTT[i].Length)
                         {
+                            // Text after the stated length, such as the start of the next
+                            // frame, is carried over to the next read.
+                            deficitStringTT += listDataTempArrayTT[i].Substring(Convert.ToInt32(listDataTempArrayTT[i].Substring(4, 2), 16) * 2);
                             listDataTempArrayTT[i] = listDataTempArrayTT[i].Substring(0, (Convert.ToInt32(listDataTempArrayTT[i].Substring(4, 2), 16) * 2));
                             // Frames here are validated with CheckIridiumData as well.
                             if (HandleData.CheckIridiumData(listDataTempArrayTT[i]))

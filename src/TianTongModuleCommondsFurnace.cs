@@ -20,9 +20,9 @@ namespace GarvaNia
         public void AddSerialData(List<byte> recvListByte)
         {
             var strRecv = BytesToText(recvListByte);
-            // Splitting just before each A55A makes every piece after the first start at a frame
-            // marker.
-            listDataTempArray = Regex.Split((deficitString + strRecv).Replace(" ", "").Trim().Replace("A55A", " A55A").Trim(), " ",
+            // Splitting just before each A55A that starts on a byte boundary makes every piece
+            // after the first start at a frame marker.
+            listDataTempArray = Regex.Split(Regex.Replace((deficitString + strRecv).Replace(" ", "").Trim(), "(?<=^([0-9A-F]{2})*)A55A", " A55A").Trim(), " ",
                 RegexOptions.IgnoreCase);
             deficitString = "";
 
@@ -45,7 +45,8 @@ namespace GarvaNia
                             if (tag05)
                             {
                                 // Keeps only the first 10 characters; anything after them in this
-                                // piece is discarded.
+                                // piece, such as the start of the next frame, is carried over.
+                                deficitString += listDataTempArray[strData].Substring(tmpLen);
                                 listDataTempArray[strData] = listDataTempArray[strData].Substring(0, Convert.ToInt32(listDataTempArray[strData].Substring(4, 2), 16) * 2);
                                 if (HandleData.CheckIridiumData(listDataTempArray[strData]))
                                     listDataSet.Enqueue(listDataTempArray[strData]);

@@ -26,6 +26,12 @@ namespace GarvaNia.Tests
             Assert.Equal(1, furnace.GetCount());
             Assert.Equal(Frame, furnace.GetSerialFrameWithSpace());
             Assert.Equal("", furnace.GetSerialFrameWithSpace());
+
+            // A read that ends on the first byte of the next marker keeps it for the next read.
+            furnace.AddSerialData(bytes.Skip(3).Concat(Frames.Bytes("A5")).ToList());
+            furnace.AddSerialData(bytes.Skip(1).ToList());
+            Assert.Equal(Frame, furnace.GetSerialFrameWithSpace());
+            Assert.Equal(Frame, furnace.GetSerialFrameWithSpace());
         }
 
         [Fact]
@@ -37,6 +43,12 @@ namespace GarvaNia.Tests
             Assert.Equal("A55A06080102", furnace.GetSerialFrameWithoutSpace());
             Assert.Equal("A55A06090304", furnace.GetSerialFrameWithoutSpace());
             Assert.Equal(Frame.Replace(" ", ""), furnace.GetSerialFrameWithoutSpace());
+
+            // A length byte under 4 is noise, and 0A 55 A0 in a payload is no marker.
+            string split = HandleData.AddWirelessCheckByte("A5 5A 08 01 0A 55 A0");
+            furnace.AddSerialData(Frames.Bytes("A5 5A 02 01 02 03 " + split + " " + Frame));
+            Assert.Equal(split, furnace.GetSerialFrameWithSpace());
+            Assert.Equal(Frame, furnace.GetSerialFrameWithSpace());
         }
 
         [Fact]
@@ -54,6 +66,18 @@ namespace GarvaNia.Tests
             Assert.Equal(Covered.Replace(" ", ""), stringPath.GetSerialFrameWithoutSpaceIr());
             Assert.Equal(Covered.Replace(" ", ""), stringPath.GetSerialFrameWithoutSpaceIr());
             Assert.Equal("", stringPath.GetSerialFrameWithoutSpaceIr());
+
+            // A data byte BD stays, and a read that ends inside the next header keeps it.
+            string withBD = HandleData.AddIridiumCover(HandleData.AddIridiumCheckByte("A5 5A 08 09 0B D0 BD"));
+            List<byte> two = Frames.Bytes(withBD + " " + Covered);
+            bytePath.AddSerialDataByteListIr(two.Take(17).ToList());
+            bytePath.AddSerialDataByteListIr(two.Skip(17).ToList());
+            Assert.Equal(withBD, bytePath.GetSerialFrameWithSpaceIr());
+            Assert.Equal(Covered, bytePath.GetSerialFrameWithSpaceIr());
+            stringPath.AddSerialDataStringIr("DTU get=[" + withBD + "]");
+            stringPath.AddSerialDataStringIr(withBD.Replace(" ", ""));
+            Assert.Equal(withBD, stringPath.GetSerialFrameWithSpaceIr());
+            Assert.Equal(withBD, stringPath.GetSerialFrameWithSpaceIr());
         }
 
         [Fact]
@@ -77,6 +101,10 @@ namespace GarvaNia.Tests
 
             furnace.AddSerialDataStringIr("DTU get=[" + Covered + "]");
             Assert.Equal(Covered, furnace.GetSerialFrameWithSpaceIr());
+
+            string withBD = HandleData.AddIridiumCover(HandleData.AddIridiumCheckByte("A5 5A 07 09 BD 20"));
+            furnace.AddSerialDataStringIr("DTU get=[" + withBD + "]");
+            Assert.Equal(withBD, furnace.GetSerialFrameWithSpaceIr());
         }
 
         [Fact]
@@ -88,6 +116,12 @@ namespace GarvaNia.Tests
             furnace.AddSerialDataByteListTT(bytes.Skip(3).ToList());
             Assert.Equal(Covered, furnace.GetSerialFrameWithSpaceTT());
             Assert.Equal("", furnace.GetSerialFrameWithoutSpaceTT());
+
+            // Stray bytes, then a frame whose payload is part of an inner frame, then another.
+            string part = HandleData.AddIridiumCover("10 20 30 40");
+            furnace.AddSerialDataByteListTT(Frames.Bytes("FF 00 " + part + " " + Covered));
+            Assert.Equal(part, furnace.GetSerialFrameWithSpaceTT());
+            Assert.Equal(Covered, furnace.GetSerialFrameWithSpaceTT());
         }
 
         [Fact]
@@ -120,6 +154,11 @@ namespace GarvaNia.Tests
             furnace.AddSerialData(Frames.Bytes(HandleData.AddIridiumCheckByte("A5 5A 0A 06 01 02 03 04 05") + " " + signal));
             Assert.Equal(signal, furnace.GetSerialFrameWithSpace());
             Assert.Equal("", furnace.GetSerialFrameWithoutSpace());
+
+            // The digits of 0A 55 A0 spell A55A across bytes, which is no marker.
+            string across = HandleData.AddIridiumCheckByte("A5 5A 0A 05 01 0A 55 A0 05");
+            furnace.AddSerialData(Frames.Bytes(across));
+            Assert.Equal(across, furnace.GetSerialFrameWithSpace());
         }
 
         [Fact]
