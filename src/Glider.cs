@@ -198,16 +198,23 @@ namespace GarvaNia
             // below, or the profile-change test could never fire.
             LastSfPouMianHao = NewestPouMianHao;
 
-            // The shift only happens once a frame exists, so after the first frame LastSfTrans is
-            // still null and the pressure check below is skipped.
-            if (ThisSfTrans != null)
-            {
-                LastSfTrans = ThisSfTrans;
-            }
+            // Gnumber is read as hex, e.g. "1A" gives 26. Non-hex text throws here, before any
+            // frame is shifted.
+            Translator newSfTrans = new Translator(SF);
+            int t = Convert.ToInt32(newSfTrans.Gnumber, 16); //16进制到10进制的转换.
 
-            // The frame is parsed and shifted in before the glider number is checked, so a frame
-            // from another glider still replaces ThisSfTrans and LastSfTrans.
-            ThisSfTrans = new Translator(SF);
+            // Only this glider's frames are shifted in, so the pressure check below compares two
+            // of its own frames.
+            if (t.Equals(GliderNumber))
+            {
+                // The shift only happens once a frame exists, so after the first frame LastSfTrans
+                // is still null and the pressure check below is skipped.
+                if (ThisSfTrans != null)
+                {
+                    LastSfTrans = ThisSfTrans;
+                }
+                ThisSfTrans = newSfTrans;
+            }
 
             // This defaults to true, so a frame with no predecessor passes the pressure-change
             // check.
@@ -220,10 +227,6 @@ namespace GarvaNia
                 cangneiyaliChange = (Math.Abs(LastSfTrans.SFcangneiyali - ThisSfTrans.SFcangneiyali) <= MaxCangYaBianHua);
             }
 
-
-            // Gnumber is read as hex, e.g. "1A" gives 26. Non-hex text throws here, after the
-            // frames have already been shifted.
-            int t = Convert.ToInt32(ThisSfTrans.Gnumber, 16); //16进制到10进制的转换.
 
             if (t.Equals(GliderNumber))
             {
@@ -408,8 +411,9 @@ namespace GarvaNia
 
                 // LastTimeTianTongTongXunMoShiUpdate stays DateTime.MinValue until the first
                 // update, so the mode reads Unknown until a NET_only frame arrives. After that it
-                // expires 660 s after the last update.
-                if (BreakTimeOf_Seconds(LastTimeTianTongTongXunMoShiUpdate) > 11 * 60)
+                // expires 660 s after the last update. The seconds are compared as a double, as
+                // those since DateTime.MinValue do not fit in an int.
+                if ((DateTime.Now - LastTimeTianTongTongXunMoShiUpdate).TotalSeconds > 11 * 60)
                 {
                     TianTongTongXunMoShi = TongXunMoShiLieBiao.Unknown;
                 }
@@ -438,9 +442,9 @@ namespace GarvaNia
                     // s tick while the emergency lasts.
                     if (EmergencySoundAlertStatus == false)
                     {
-                        // The path depends on the process's current directory, not on the
-                        // executable's folder.
-                        EmergencyPlayer.SoundLocation = Environment.CurrentDirectory + "\\media\\MSG.WAV";
+                        // The path is taken from the executable's folder, not from the
+                        // process's current directory.
+                        EmergencyPlayer.SoundLocation = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "media\\MSG.WAV");
                         EmergencyPlayer.Load();
                         EmergencyPlayer.PlayLooping();
                         EmergencySoundAlertStatus = true;

@@ -877,10 +877,10 @@ namespace GarvaNia {
         }
         return bList;
       } catch (Exception err) {
-        // On any bad token this shows a message box and returns null instead of throwing.
-        // ConvertHexStringWithSpaceToByteArray then calls ToArray on that null list.
+        // On any bad token this shows a message box and rethrows, so callers get the
+        // FormatException and not a null list.
         System.Windows.MessageBox.Show("LE1498:" + err.ToString() + "\nstr:" + str);
-        return null;
+        throw;
       }
 
     }

@@ -198,8 +198,12 @@ namespace GarvaNia
 
         public static decimal Conductivity2Density(decimal c, decimal t, decimal p)
         {
-            // The salinity is passed on without checking it against the -99999 sentinel.
+            // A failed salinity comes back as the -99999 sentinel, which is passed on as it is.
             decimal xs = Conductivity2Salt(c, t, p);
+            if (xs == new decimal(-99999))
+            {
+                return xs;
+            }
             decimal yd = Salt2Density(xs, t, p);
             return yd;
         }

@@ -184,8 +184,8 @@ namespace GarvaNia {
             // text stay in, change the length, and send the frame to the fallback branch.
             string s = str.Replace(" ", "").Trim();
             // 178 hex characters is 89 bytes, which is 0x59, the length byte in the header. The
-            // header test upper-cases, so lower-case input is accepted here, but later exact
-            // matches on s (such as the dive-phase codes) still see the original case.
+            // header test upper-cases, so lower-case input is accepted here, but text taken
+            // from s (such as FrameFlag) keeps the original case.
             if (s.Length == 178 &&
                 (s.Substring(0, 6).ToUpper().Equals("A55A59")) &&
                 (s.Substring(10, 2).ToUpper().Equals("F2") || (s.Substring(10, 2).ToUpper().Equals("F3")))
@@ -733,9 +733,9 @@ namespace GarvaNia {
                 else {
                     this.LFzhukongwendu = Convert.ToDouble(Convert.ToInt32(s.Substring(112, 2), 16) - 256);
                 }
-                // The phase code is matched as text, case-sensitive, against upper-case hex. Input
-                // such as "0b" matches no case. Any code not listed leaves LFqianhangjieduan null.
-                string thefollowing = s.Substring(130, 2);
+                // The phase code is upper-cased and matched as text against upper-case hex, so
+                // "0b" matches "0B". Any code not listed leaves LFqianhangjieduan null.
+                string thefollowing = s.Substring(130, 2).ToUpper();
                 switch (thefollowing) {
                     case "00":
                         this.LFqianhangjieduan = "未启动";

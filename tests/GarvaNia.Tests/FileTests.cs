@@ -8,8 +8,8 @@ using Xunit;
 namespace GarvaNia.Tests
 {
     /// <summary>
-    /// The XML logs and Glider's alarm sound use Environment.CurrentDirectory, so the tests that
-    /// change it or need it run one after another in this collection.
+    /// The XML logs use Environment.CurrentDirectory, and the alarm sound test moves it away, so
+    /// the tests that change it or need it run one after another in this collection.
     /// </summary>
     [CollectionDefinition("CurrentDirectory")]
     public class CurrentDirectoryCollection

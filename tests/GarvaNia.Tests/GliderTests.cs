@@ -57,6 +57,13 @@ namespace GarvaNia.Tests
             Assert.Equal(Glider.SfSheBeiZhuangTaiLieBiao.Good, glider.SfNewestPouMianSheBeiZhuangTai);
             Receive(glider, Frames.Short(3, b => b[31] = 0xC8), 0.5);
             Assert.Equal(Glider.SfSheBeiZhuangTaiLieBiao.Warning, glider.SfNewestPouMianSheBeiZhuangTai);
+
+            // A frame of another glider between two of this glider's is not compared with them.
+            var shared = new Glider(10);
+            Receive(shared, Frames.Short(1));
+            Receive(shared, Frames.Short(1, b => b[31] = 0xF0, glider: 0x0B), 0.5);
+            Receive(shared, Frames.Short(1), 0.5);
+            Assert.Equal(Glider.SfSheBeiZhuangTaiLieBiao.Good, shared.SfNewestPouMianSheBeiZhuangTai);
         }
 
         [Fact]
@@ -80,7 +87,7 @@ namespace GarvaNia.Tests
             Assert.Equal(Glider.TongXunMoShiLieBiao.Unknown, glider.TianTongTongXunMoShi);
             Assert.Equal(0, glider.NewestPouMianHao);
             Assert.Empty(glider.PouMianSFList);
-            Assert.Equal("B", glider.ThisSfTrans.Gnumber);
+            Assert.Null(glider.ThisSfTrans);
         }
 
         [Fact]
@@ -155,7 +162,9 @@ namespace GarvaNia.Tests
         [Fact]
         public void EmergencyLoopsTheAlarmSoundUntilItIsCleared()
         {
-            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            // The sound is found beside the assembly, whatever the current directory.
+            string before = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = System.IO.Path.GetTempPath();
             var glider = new Glider(10);
             FieldInfo playing = typeof(Glider).GetField("EmergencySoundAlertStatus", BindingFlags.NonPublic | BindingFlags.Instance);
             glider.Emergency = true;
@@ -164,6 +173,7 @@ namespace GarvaNia.Tests
             Assert.True(GliderTests.PumpUntil(() => !(bool)playing.GetValue(glider)));
             glider.SendFailed = true;
             Assert.True(GliderTests.PumpUntil(() => !glider.SendFailed));
+            Environment.CurrentDirectory = before;
         }
     }
 }

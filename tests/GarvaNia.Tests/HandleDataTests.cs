@@ -48,8 +48,8 @@ namespace GarvaNia.Tests
             Assert.Equal("0AFF", HandleData.ConvertByteArrayToHexStringWithoutSpace(new byte[] { 0x0A, 0xFF }));
             Assert.Equal("AB CD EF", HandleData.InsertFormat("ABCDEF", 2, " "));
             Assert.Equal("", HandleData.InsertFormat("", 2, " "));
-            // A bad token is reported through the message box and gives null.
-            Assert.Null(HandleData.ConvertHexStringWithSpaceToByteList("A5 XY"));
+            // A bad token is reported through the message box and thrown on to the caller.
+            Assert.Throws<FormatException>(() => HandleData.ConvertHexStringWithSpaceToByteArray("A5 XY"));
         }
 
         [Fact]

@@ -37,6 +37,7 @@ namespace GarvaNia.Tests
         public void NegativeConductivityGivesTheSentinel()
         {
             Assert.Equal(-99999m, SeaWater_3_31.Conductivity2Salt(-1m, 15m, 0m));
+            Assert.Equal(-99999m, SeaWater_3_31.Conductivity2Density(-1m, 15m, 0m));
         }
     }
 }

@@ -97,10 +97,10 @@ namespace GarvaNia.Tests
         }
 
         [Fact]
-        public void DivePhaseTextIsMatchedCaseSensitively()
+        public void DivePhaseCodeIsMatchedInEitherCase()
         {
             Assert.Equal("电机上电", new Translator(Frames.Long(0xF3, b => b[65] = 0x0B)).LFqianhangjieduan);
-            Assert.Null(new Translator(Frames.Long(0xF3, b => b[65] = 0x0B).ToLower()).LFqianhangjieduan);
+            Assert.Equal("电机上电", new Translator(Frames.Long(0xF3, b => b[65] = 0x0B).ToLower()).LFqianhangjieduan);
             Assert.Null(new Translator(Frames.Long(0xF3, b => b[65] = 0x02)).LFqianhangjieduan);
         }
 
