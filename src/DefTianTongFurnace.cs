@@ -70,7 +70,9 @@ namespace GarvaNia
                     else
                     {
                         //大於801表示真的是FZ
-                        if (listDataTempArrayDTT[i].Length >= 801 && !Regex.IsMatch(listDataTempArrayDTT[i], regex, RegexOptions.IgnoreCase))
+                        // The split puts every 02 header at the start of a piece, so a piece here
+                        // holds none, and at 801 characters it is dropped.
+                        if (listDataTempArrayDTT[i].Length >= 801)
                         {
                             listDataTempArrayDTT[i] = "";
                         }

@@ -43,9 +43,9 @@ namespace GarvaNia
                     if (listDataTempArrayIr[i].Substring(0, 4).Equals("A55A"))
                     {
                         // The frame is cut to 2L characters from its length byte, and longer data
-                        // arrives as trailing text that is carried over.
-                        // A length byte under 4 cannot cover the header and type byte, so the
-                        // piece is noise and is dropped.
+                        // arrives as trailing text that is carried over. A length byte under 4
+                        // cannot cover the header and type byte, so the piece is noise and is
+                        // dropped.
                         if (Convert.ToInt32(listDataTempArrayIr[i].Substring(4, 2), 16) < 4)
                         {
                             continue;
