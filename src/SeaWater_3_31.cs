@@ -19,13 +19,13 @@ namespace GarvaNia
 % USAGE:  S = Sw_salt(C3515,T,P )
 %
 % DESCRIPTION  
-%    converts conductivity his40hz_IR into salinity
+%    converts conductivity ratio into salinity
 %
 % INPUT
 %   C3515 = conductivity ratio
-%           C3515 = 1000*Cndr / his40hz_IR_SW_Salinity_Standard / his40hz_IR(T,35,0)
-%            where his40hz_IR_SW_Salinity_Standard = (42.9140g/kg)/(1000g/kg)
-%             and his40hz_IR = C{35,T,0} is the conductivity ratio at S = 35, 
+%           C3515 = 1000*Cndr / SW_Salinity_Standard / rt(T,35,0)
+%            where SW_Salinity_Standard = (42.9140g/kg)/(1000g/kg)
+%             and rt = C{35,T,0} is the conductivity ratio at S = 35, 
 %             T deg C, and p = 0 dbar, which is calculated by the rational
 %             function approximation of the PSS-78 equations with coefficients
 %             rt0 - rt4. 
@@ -49,15 +49,11 @@ namespace GarvaNia
 
         public static decimal Sw_salt(decimal cndr, decimal T, decimal P)
         {
-            decimal SA1;
-
-            decimal SALTP = P;
-            decimal his40hz_IR = Sw_salrt(T);
+            decimal rt = Sw_salrt(T);
             // rt(T) is multiplied by Rp(R, T, P), so the next line divides the conductivity ratio
             // by both to get Rt for Sw_sals.
-            his40hz_IR = Sw_salrp(cndr, T, SALTP) * his40hz_IR;
-            SA1 = Sw_sals(cndr / his40hz_IR, T);
-            return SA1;
+            rt = Sw_salrp(cndr, T, P) * rt;
+            return Sw_sals(cndr / rt, T);
         }
 
 /*
@@ -68,7 +64,7 @@ namespace GarvaNia
 % USAGE:  rsalt = Sw_salrt(T)
 %
 % DESCRIPTION  
-%  Calculates his40hz_IR = C{35,T,0} the conductivity ratio at
+%  Calculates rt = C{35,T,0} the conductivity ratio at
 %  S = 35, T deg C and P = 0 dbar, which is defined by the the PSS-78
 %  equation. (UNESCO technical paper #44, A. Lewis 1980)
 %
@@ -81,7 +77,7 @@ namespace GarvaNia
 */
         public static decimal Sw_salrt(decimal T)
         {
-            /* calculates his40hz_IR = C{35,T,0} the conductivity ratio at
+            /* calculates rt = C{35,T,0} the conductivity ratio at
 %  S = 35, T deg C and P = 0 dbar */
 
             decimal temp = T * new decimal(1.00024);
@@ -92,8 +88,8 @@ namespace GarvaNia
             decimal rt4 = new decimal(10031, 0, 0, false, 13);
             // This is Horner form for rt0 + rt1*T + rt2*T^2 + rt3*T^3 + rt4*T^4. At T = 0 it
             // returns 0.6766097.
-            decimal his40hz_IR = rt0 + (rt1 + (rt2 + (rt3 + rt4 * temp) * temp) * temp) * temp;
-            return his40hz_IR;
+            decimal rt = rt0 + (rt1 + (rt2 + (rt3 + rt4 * temp) * temp) * temp) * temp;
+            return rt;
 
         }
 
@@ -102,19 +98,19 @@ namespace GarvaNia
 % SW_SALRP  conductivity ratio as function of salinity, temp & presssure
 % ***
 %
-% USAGE:  his40hz_IR = Sw_salrp(R,T,P)
+% USAGE:  Rp = Sw_salrp(R,T,P)
 %
 % DESCRIPTION
 %   Equation has 3 coefficients; check UNESCO manual for what they are!!!
-%   his40hz_IR expression from Culkin and Smith, 1980.
+%   Rp expression from Culkin and Smith, 1980.
 %
 % INPUT:
-%  R =  conductivity ratio   R = C(S,T,P)/C(his40hz_IR_SW_Salinity_Standard,15degC,0 dbar)
+%  R =  conductivity ratio   R = C(S,T,P)/C(SW_Salinity_Standard,15degC,0 dbar)
 %  T =  temperature [degree C (IPTS-68)]
 %  P =  pressure    [db]
 %
 % OUTPUT:
-%  his40hz_IR = conductivity ratio   his40hz_IR = C(S,T,P)/C(his40hz_IR_SW_Salinity_Standard,15degC,0 dbar)
+%  Rp = conductivity ratio   Rp = C(S,T,P)/C(SW_Salinity_Standard,15degC,0 dbar)
 */
 
         public static decimal Sw_salrp(decimal R, decimal T, decimal P)
