@@ -27,32 +27,32 @@ namespace GarvaNia
                 RegexOptions.IgnoreCase);
             deficitString = "";
 
-            for (var strData = 0; strData < listDataTempArray.Length; strData++)
-                if (listDataTempArray[strData].Length > 8)
+            for (var i = 0; i < listDataTempArray.Length; i++)
+                if (listDataTempArray[i].Length > 8)
                     //头帧和长度：A55A+0A05
-                    if (listDataTempArray[strData].Substring(0, 4).Equals("A55A"))
+                    if (listDataTempArray[i].Substring(0, 4).Equals("A55A"))
                     {
                         //获取解析正文数据
-                        var tmpLen = Convert.ToInt32(listDataTempArray[strData].Substring(4, 2), 16) * 2;
+                        var tmpLen = Convert.ToInt32(listDataTempArray[i].Substring(4, 2), 16) * 2;
                         // Too short for its stated length, so it is kept whole and retried once
                         // more bytes arrive.
-                        if (tmpLen > listDataTempArray[strData].Length)
+                        if (tmpLen > listDataTempArray[i].Length)
                         {
-                            deficitString += listDataTempArray[strData];
+                            deficitString += listDataTempArray[i];
                         }
                         else
                         {
-                            var tag0A = listDataTempArray[strData].Substring(4, 2).Equals("0A");
-                            var tag05 = listDataTempArray[strData].Substring(6, 2).Equals("05");
+                            var tag0A = listDataTempArray[i].Substring(4, 2).Equals("0A");
+                            var tag05 = listDataTempArray[i].Substring(6, 2).Equals("05");
                             if (tag0A && tag05)
                             {
                                 // Cuts trailing characters beyond the stated length. Because tag0A
                                 // holds here, the cut is always at 20 characters. The cut-off text,
                                 // such as the start of the next frame, is carried over.
-                                deficitString += listDataTempArray[strData].Substring(tmpLen);
-                                listDataTempArray[strData] = listDataTempArray[strData].Substring(0, Convert.ToInt32(listDataTempArray[strData].Substring(4, 2), 16) * 2);
-                                if (HandleData.CheckIridiumData(listDataTempArray[strData]))
-                                    listDataSet.Enqueue(listDataTempArray[strData]);
+                                deficitString += listDataTempArray[i].Substring(tmpLen);
+                                listDataTempArray[i] = listDataTempArray[i].Substring(0, Convert.ToInt32(listDataTempArray[i].Substring(4, 2), 16) * 2);
+                                if (HandleData.CheckIridiumData(listDataTempArray[i]))
+                                    listDataSet.Enqueue(listDataTempArray[i]);
                             }
                             
                         }
@@ -61,12 +61,12 @@ namespace GarvaNia
                     {
                         // A piece of 801 or more characters with no marker is dropped, so the
                         // carried-over text cannot grow without limit.
-                        if (listDataTempArray[strData].Length >= 801 && !listDataTempArray[strData].Contains("A55A"))
-                            listDataTempArray[strData] = "";
-                        deficitString += listDataTempArray[strData];
+                        if (listDataTempArray[i].Length >= 801 && !listDataTempArray[i].Contains("A55A"))
+                            listDataTempArray[i] = "";
+                        deficitString += listDataTempArray[i];
                     }
                 else
-                    deficitString += listDataTempArray[strData];
+                    deficitString += listDataTempArray[i];
 
         }
 
