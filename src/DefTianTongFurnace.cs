@@ -109,10 +109,10 @@ namespace GarvaNia
                 furnace.AddSerialData(HandleData.ConvertHexStringWithSpaceToByteList(InsertFormatTT(result, 2, " ")));
             }
 
-            string _bd69Data = furnace.GetSerialFrameWithSpace();
-            if (!string.IsNullOrEmpty(_bd69Data))
+            string _innerFrame = furnace.GetSerialFrameWithSpace();
+            if (!string.IsNullOrEmpty(_innerFrame))
             {
-                temp = HandleData.AddIridiumCover(_bd69Data).Trim().Replace(" ", "");
+                temp = HandleData.AddIridiumCover(_innerFrame).Trim().Replace(" ", "");
             }
 
             return temp;
@@ -142,10 +142,10 @@ namespace GarvaNia
                 furnace.AddSerialData(HandleData.ConvertHexStringWithSpaceToByteList(InsertFormatTT(result, 2, " ")));
             }
 
-            string _bd69Data = furnace.GetSerialFrameWithSpace();
-            if (!string.IsNullOrEmpty(_bd69Data))
+            string _innerFrame = furnace.GetSerialFrameWithSpace();
+            if (!string.IsNullOrEmpty(_innerFrame))
             {
-                temp = HandleData.AddIridiumCover(_bd69Data).Trim().Replace(" ", "");
+                temp = HandleData.AddIridiumCover(_innerFrame).Trim().Replace(" ", "");
             }
             return InsertFormatTT(temp, 2, " ");
         }
