@@ -735,8 +735,8 @@ namespace GarvaNia {
                 }
                 // The phase code is upper-cased and matched as text against upper-case hex, so
                 // "0b" matches "0B". Any code not listed leaves LFqianhangjieduan null.
-                string thefollowing = s.Substring(130, 2).ToUpper();
-                switch (thefollowing) {
+                string qianhangjieduanCode = s.Substring(130, 2).ToUpper();
+                switch (qianhangjieduanCode) {
                     case "00":
                         this.LFqianhangjieduan = "未启动";
                         break;
